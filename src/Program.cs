@@ -65,6 +65,7 @@ namespace Printme
                 if (ex.InnerException != null && ex.InnerException.Message == "File contains corrupted data.")
                 {
                 }
+                throw;
             }
 
             // Polls once a second until the queue reports no jobs at all, including jobs from

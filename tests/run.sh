@@ -21,7 +21,7 @@ check "short edge landscape; sides 3 keeps one-sided" "$a|$log" \
 run P 0 1 1 $T/1.xps; a="$rc|$log"; run P 1 1 1
 check "copies 0; four arguments" "$a|$rc|$log" "0||0|"
 run P 1 1 1 $T/bad.xps
-check "corrupted file" "$rc|$log|$left" "0||"
+check "corrupted file" "$((rc != 0))|$log|$left" "1||"
 run P x 1 1 $T/1.xps
 check "non-numeric copies" "$((rc != 0))|$log" "1|"
 echo 'other;job' > $T/P/0.job; run P 1 1 1 $T/1.xps
