@@ -13,7 +13,7 @@ namespace Printme
         {
             System.Threading.Thread thread = new System.Threading.Thread(delegate ()
             {
-                Program.DoSomething(args);
+                Program.Run(args);
 
 
             });
@@ -93,22 +93,22 @@ namespace Printme
 
 
 
-        static void DoSomething(string[] args2)
+        static void Run(string[] args)
         {
             // Fewer than five arguments exits with code 0, the same as success, so no printing
             // happens and no error is reported.
-            if( args2.Length < 5)
+            if( args.Length < 5)
              {
                 Environment.Exit(0);
             }
-            String PR = args2[0];
+            String PR = args[0];
 
             // int.Parse throws on non-numeric text, ending the print thread before any printing.
-            int COPIES = int.Parse(args2[1]);
-            int SIDES = int.Parse(args2[2]);
+            int COPIES = int.Parse(args[1]);
+            int SIDES = int.Parse(args[2]);
 
-                int WIDE = int.Parse(args2[3]);
-                String FILEP = args2[4];
+                int WIDE = int.Parse(args[3]);
+                String FILEP = args[4];
             GOPRINT(PR,COPIES, SIDES, WIDE,FILEP);
         }
 
