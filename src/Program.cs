@@ -23,7 +23,7 @@ namespace Printme
             thread.Start();
         }
 
-        static   void GOPRINT(string printername,int copies,int DOPLEX,int wideW,string filepach)
+        static   void GOPRINT(string printerName,int copies,int duplex,int orientation,string filePath)
         {
             
             if (copies == 0)
@@ -35,17 +35,17 @@ namespace Printme
 
           
             LocalPrintServer localPrintServer = new LocalPrintServer();
-            PrintQueue printQueue = localPrintServer.GetPrintQueue(printername);
+            PrintQueue printQueue = localPrintServer.GetPrintQueue(printerName);
             // Only 1 selects portrait; every other value, including 0, gives landscape.
-            if(wideW==1)
+            if(orientation==1)
             printQueue.UserPrintTicket.PageOrientation = System.Printing.PageOrientation.Portrait;
             else
                 printQueue.UserPrintTicket.PageOrientation = System.Printing.PageOrientation.Landscape;
-            // Any DOPLEX value other than 1 or 2 leaves the queue's existing duplex setting
+            // Any duplex value other than 1 or 2 leaves the queue's existing duplex setting
             // unchanged.
-            if(DOPLEX==1)
+            if(duplex==1)
             printQueue.UserPrintTicket.Duplexing = System.Printing.Duplexing.TwoSidedLongEdge;
-            if (DOPLEX == 2)
+            if (duplex == 2)
                 printQueue.UserPrintTicket.Duplexing = System.Printing.Duplexing.TwoSidedShortEdge;
             
 
@@ -55,7 +55,7 @@ namespace Printme
                 
                 PrintSystemJobInfo xpsPrintJob = printQueue.AddJob(
                    "mycafe printer",
-                   filepach,
+                   filePath,
                    false);
             }
 
@@ -101,15 +101,15 @@ namespace Printme
              {
                 Environment.Exit(0);
             }
-            String PR = args[0];
+            String printerName = args[0];
 
             // int.Parse throws on non-numeric text, ending the print thread before any printing.
-            int COPIES = int.Parse(args[1]);
-            int SIDES = int.Parse(args[2]);
+            int copies = int.Parse(args[1]);
+            int duplex = int.Parse(args[2]);
 
-                int WIDE = int.Parse(args[3]);
-                String FILEP = args[4];
-            GOPRINT(PR,COPIES, SIDES, WIDE,FILEP);
+                int orientation = int.Parse(args[3]);
+                String filePath = args[4];
+            GOPRINT(printerName,copies, duplex, orientation,filePath);
         }
 
 

@@ -16,7 +16,7 @@ check() { if [ "$2" = "$3" ]; then pass=$((pass+1)); else fail=$((fail+1)); echo
 run P 2 1 1 $T/2.xps
 check "two copies, long edge, portrait" "$rc|$log|$left" "0|mycafe printer;$T/2.xps;2;2;TwoSidedLongEdge;Portrait|printed.log"
 run P 1 2 0 $T/1.xps; a=$log; run P 1 3 1 $T/1.xps
-check "short edge landscape; sides 3 keeps one-sided" "$a|$log" \
+check "short edge landscape; duplex 3 keeps one-sided" "$a|$log" \
   "mycafe printer;$T/1.xps;1;1;TwoSidedShortEdge;Landscape|mycafe printer;$T/1.xps;1;1;OneSided;Portrait"
 run P 0 1 1 $T/1.xps; a="$rc|$log"; run P 1 1 1
 check "copies 0; four arguments" "$a|$rc|$log" "0||0|"
