@@ -53,7 +53,7 @@ namespace Printme
             {
                 printQueue.UserPrintTicket.CopyCount = copies;
                 
-                PrintSystemJobInfo xpsPrintJob = printQueue.AddJob(
+                printQueue.AddJob(
                    "mycafe printer",
                    filePath,
                    false);
